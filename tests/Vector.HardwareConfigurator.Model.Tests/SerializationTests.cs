@@ -1,4 +1,7 @@
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Xml.Schema;
 using Vector.HardwareConfigurator.Model.AbstractDataModel;
 using Xunit;
 
@@ -25,6 +28,57 @@ namespace Vector.HardwareConfigurator.Model.Tests
             Assert.Equal("3", canChannel.ApplicationChannels.Single().ChannelNumber);
             canChannel.ApplicationChannels[0].ChannelNumber = "4";
             Assert.False(copy == config);
+        }
+
+        [Fact]
+        public void SerializeToFile_AndDeserialize_KeepEveryClassWithItsReferences()
+        {
+            var config = Sample.Build();
+            var file = Path.GetTempFileName();
+            try
+            {
+                Serialization.Serialize(config, file);
+                var loaded = Serialization.Deserialize(file);
+
+                Assert.True(loaded == config);
+                Assert.Equal(Serialization.AppVersion.ToString(), loaded.Version);
+                Assert.Same(loaded.GetPortByRef("P2"), loaded.AbstractEthernetConfigurations.Single().Segments.Single().LTMasterPort);
+                Assert.Same(loaded.GetEthChannelByRef("E2"), loaded.VectorInterfaceConfigurations.Single().Uplinks.OfType<MirrorUplink>().Single().EthChannel);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void Validate_RefusesAnEnumValueOrAnElementThatTheModelLacks()
+        {
+            var config = Sample.Build();
+            var xml = Encoding.UTF8.GetString(Serialization.Serialize(config));
+            var unknownSpeed = xml.Replace("Speed=\"FDX100\"", "Speed=\"FDX40\"");
+            var unknownElement = xml.Replace("<CANConfiguration>", "<CANConfiguration><Extra />");
+            Assert.NotEqual(xml, unknownSpeed);
+            Assert.NotEqual(xml, unknownElement);
+            var file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(file, xml);
+                Serialization.Validate(file);
+                foreach (var text in new[] { unknownSpeed, unknownElement })
+                {
+                    File.WriteAllText(file, text);
+                    Assert.Throws<XmlSchemaValidationException>(() => Serialization.Validate(file));
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            var buffer = Encoding.UTF8.GetBytes(unknownElement);
+            Assert.Throws<XmlSchemaValidationException>(() => Serialization.Deserialize(buffer));
+            Assert.True(Serialization.Deserialize(buffer, false) == config);
         }
     }
 }
