@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -79,6 +80,18 @@ namespace Vector.HardwareConfigurator.Model.Tests
             var buffer = Encoding.UTF8.GetBytes(unknownElement);
             Assert.Throws<XmlSchemaValidationException>(() => Serialization.Deserialize(buffer));
             Assert.True(Serialization.Deserialize(buffer, false) == config);
+        }
+
+        [Fact]
+        public void Deserialize_RefusesAConfigurationFromANewerVersion()
+        {
+            byte[] Buffer(string version) => Encoding.UTF8.GetBytes($"<HardwareConfiguration Version=\"{version}\" />");
+
+            var e = Assert.Throws<XmlVersionException>(() => Serialization.Deserialize(Buffer("99.0"), false));
+
+            Assert.Equal(new Version(99, 0), e.ConfigVersion);
+            Assert.Equal(Serialization.AppVersion, e.AppVersion);
+            Assert.Equal("1.0", Serialization.Deserialize(Buffer("1.0")).Version);
         }
     }
 }

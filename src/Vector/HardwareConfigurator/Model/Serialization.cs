@@ -169,6 +169,12 @@ namespace Vector.HardwareConfigurator.Model
             AbstractDataModel.HardwareConfiguration loadedConfiguration =
                 (AbstractDataModel.HardwareConfiguration)Serializer.Deserialize(stream);
 
+            // A configuration written by a newer version is refused, whether or not it is validated.
+            if (Version.TryParse(loadedConfiguration.Version, out var configVersion) && configVersion > AppVersion)
+            {
+                throw new XmlVersionException(configVersion, AppVersion);
+            }
+
             // References are resolved before validation, so the object graph is fully built even
             // when the schema check later throws.
             loadedConfiguration.PostLoadComplete();
