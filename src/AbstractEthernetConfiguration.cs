@@ -44,8 +44,6 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
 
         public override int GetHashCode() 
         {
-            // The hash is order-sensitive for Segments and VLANs, while Equals compares them as
-            // sets.
             return Helper.HashCombine(NetworkName, Segments, VLANs);
         }
 

@@ -6,8 +6,8 @@ using System.Xml.Serialization;
 namespace Vector.HardwareConfigurator.Model.AbstractDataModel
 {
     /// <summary>
-    /// One filter rule. Negate and PassFilter are stored alongside the operators. Equality takes
-    /// list order into account.
+    /// One filter rule. Negate and PassFilter are stored alongside the operators. Equality ignores
+    /// the order of the operators.
     /// </summary>
     public class And : IDataModelInternal
     {

@@ -24,8 +24,8 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
         }
 
         /// <summary>
-        /// The hash includes the whole list, so the order and contents of the application channels
-        /// count just as they do in Equals.
+        /// The hash includes the whole list, so the contents of the application channels count,
+        /// in any order, just as they do in Equals.
         /// </summary>
         public override int GetHashCode() =>
             Helper.HashCombine(

@@ -128,8 +128,7 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
         }
 
         /// <summary>
-        /// The hash follows list order while Equals ignores it, so two equal configurations with
-        /// different order can hash differently.
+        /// Like Equals, the hash ignores the order of the configurations.
         /// </summary>
         public override int GetHashCode() { return Helper.Hash(Configurations); }
 

@@ -41,13 +41,16 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
         }
 
         /// <summary>
-        /// Order-sensitive rolling hash: a null list gives kSeed, while [a] gives kSeed * kFactor +
-        /// hash(a), and overflow wraps.
+        /// Adds the hashes of the distinct elements to kSeed, so that lists which Compare finds
+        /// equal, in any order, hash alike: a null or empty list gives kSeed, and overflow wraps.
         /// </summary>
         public static int Hash<T>(List<T> obj)
         {
             var hashCode = kSeed;
-            obj?.ForEach(e => hashCode = hashCode * kFactor + e.GetHashCode());
+            foreach (var e in obj.EmptyIfNull().Distinct())
+            {
+                hashCode += e.GetHashCode();
+            }
             return hashCode;
         }
 

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace Vector.HardwareConfigurator.Model.AbstractDataModel
 {
     /// <summary>
-    /// Filter operator listing ports. Equality depends on the order of the list.
+    /// Filter operator listing ports. Equality ignores the order of the list.
     /// </summary>
     public class Or : FilterOperatorBase
     {

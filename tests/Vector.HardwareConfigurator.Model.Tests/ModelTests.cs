@@ -99,5 +99,17 @@ namespace Vector.HardwareConfigurator.Model.Tests
         {
             Assert.Equal("012345-000007", Sample.Build().VectorInterfaceConfigurations.Single().CompleteSerialNumber);
         }
+
+        [Fact]
+        public void Equals_IgnoresTheOrderOfNestedLists()
+        {
+            HardwareConfiguration Network(params string[] segments) => new HardwareConfiguration
+            {
+                Configurations = { new AbstractEthernetConfiguration { NetworkName = "Net1", Segments = segments.Select(n => new Segment { Name = n }).ToList() } }
+            };
+
+            Assert.True(Network("A", "B") == Network("B", "A"));
+            Assert.False(Network("A", "B") == Network("A", "C"));
+        }
     }
 }
