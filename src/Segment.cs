@@ -39,10 +39,9 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
         [XmlAttribute]
         public string LTMasterPortRef { get; set; }
         /// <summary>
-        /// XmlSerializer looks for ShouldSerialize plus the property name; this method does not
-        /// name LTMasterPortRef, so it does not control that attribute.
+        /// The master port reference is written for link segments only.
         /// </summary>
-        public bool ShouldSerializeLTMasterPort() { return SegmentType == SegmentEnumType.Link; }
+        public bool ShouldSerializeLTMasterPortRef() { return SegmentType == SegmentEnumType.Link; }
 
         [XmlIgnore]
         public Port LTMasterPort { get; private set; }

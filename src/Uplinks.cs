@@ -267,7 +267,7 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
         [XmlAttribute]
         public string EthChannelRef { get; set; }
 
-        public bool ShouldSerializeEthChannelRefs()
+        public bool ShouldSerializeEthChannelRef()
         {
             return !string.IsNullOrEmpty(EthChannelRef);
         }

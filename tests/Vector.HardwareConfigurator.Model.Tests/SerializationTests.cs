@@ -93,5 +93,18 @@ namespace Vector.HardwareConfigurator.Model.Tests
             Assert.Equal(Serialization.AppVersion, e.AppVersion);
             Assert.Equal("1.0", Serialization.Deserialize(Buffer("1.0")).Version);
         }
+
+        [Fact]
+        public void Serialize_LeavesOutTheMasterPortOfASwitchAndAnEmptyMirrorReference()
+        {
+            var config = Sample.Build();
+            config.AbstractEthernetConfigurations.Single().Segments.Single().SegmentType = SegmentEnumType.Switch;
+            config.VectorInterfaceConfigurations.Single().Uplinks.OfType<MirrorUplink>().Single().EthChannelRef = "";
+
+            var xml = Encoding.UTF8.GetString(Serialization.Serialize(config));
+
+            Assert.DoesNotContain("LTMasterPortRef", xml);
+            Assert.DoesNotContain("EthChannelRef=", xml);
+        }
     }
 }
