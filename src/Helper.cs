@@ -67,9 +67,10 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
             for (var i = 0; i < objects?.Length; i++)
             {
                 // dynamic makes a List<T> argument bind to the list overload at run time instead
-                // of the object overload.
+                // of the object overload. A null argument has lost its type, so it hashes as a null
+                // or empty list does, since Compare finds those equal.
                 dynamic o = objects[i];
-                hashCode = hashCode * kFactor + Hash(o);
+                hashCode = hashCode * kFactor + (o == null ? kSeed : Hash(o));
             }
 
             return hashCode;

@@ -32,6 +32,17 @@ namespace Vector.HardwareConfigurator.Model.Tests
         }
 
         [Fact]
+        public void Deserialize_GivesAConfigurationEqualToTheSameOneBuiltInCode()
+        {
+            HardwareConfiguration Build() => new HardwareConfiguration
+            {
+                Configurations = { new AbstractEthernetConfiguration { NetworkName = "Net", Segments = { new Segment { Name = "S", Ports = { new Port { UniqueId = "P", Name = "Door" } } } } } }
+            };
+
+            Assert.True(Build() == Serialization.Deserialize(Serialization.Serialize(Build())));
+        }
+
+        [Fact]
         public void SerializeToFile_AndDeserialize_KeepEveryClassWithItsReferences()
         {
             var config = Sample.Build();
