@@ -163,10 +163,10 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
                 return;
             }
 
-            // Contains uses Uplink equality. Every device holding an Equal uplink contributes its
-            // channels on the matching port.
+            // Only the device that holds this very uplink contributes its channels on the matching
+            // port; an Equal uplink on another device does not.
             EthChannels = root.VectorInterfaceConfigurations.Where(x =>
-                    x.Uplinks.Contains(this) && x.EthernetConfiguration?.EthChannels != null)
+                    x.Uplinks.Any(u => ReferenceEquals(u, this)) && x.EthernetConfiguration?.EthChannels != null)
                 .SelectMany(x => x.EthernetConfiguration.EthChannels)
                 .Where(x => x.PhysicalPortNumber == PhysicalPortNumber).ToList();
         }
@@ -284,9 +284,10 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
                 return;
             }
 
-            // Takes the first channel on the port, or null when none matches.
+            // Takes the first channel on the port of the device that holds this uplink, or null
+            // when none matches.
             EthChannel = root.VectorInterfaceConfigurations.Where(x =>
-                    x.Uplinks.Contains(this) && x.EthernetConfiguration?.EthChannels != null)
+                    x.Uplinks.Any(u => ReferenceEquals(u, this)) && x.EthernetConfiguration?.EthChannels != null)
                 .SelectMany(x => x.EthernetConfiguration.EthChannels)
                 .FirstOrDefault(x => x.PhysicalPortNumber == PhysicalPortNumber);
 

@@ -68,6 +68,31 @@ namespace Vector.HardwareConfigurator.Model.Tests
         }
 
         [Fact]
+        public void Uplinks_ByPortNumber_KeepToTheirDeviceWhenAnotherHoldsEqualOnes()
+        {
+            VectorInterfaceConfiguration Device(string channelId)
+            {
+                var device = DynamicVNCreator.CreateInstance("VN5430");
+                device.EthernetConfiguration = new EthernetConfiguration { EthChannels = { new EthChannel { UniqueID = channelId, PhysicalPortNumber = 1 } } };
+                device.Uplinks.Add(new VectorEthernetUplink { PhysicalPortNumber = 1 });
+                device.Uplinks.Add(new MirrorUplink { PhysicalPortNumber = 1 });
+                return device;
+            }
+            var config = new HardwareConfiguration { Configurations = { Device("E1"), Device("F1") } };
+
+            // Loading resolves the uplinks and saving resolves them again.
+            config.PostLoadComplete();
+            Serialization.Serialize(config);
+
+            Assert.All(config.VectorInterfaceConfigurations, device =>
+            {
+                var channel = device.EthernetConfiguration.EthChannels.Single();
+                Assert.Same(channel, device.Uplinks.OfType<VectorEthernetUplink>().Single().EthChannels.Single());
+                Assert.Same(channel, device.Uplinks.OfType<MirrorUplink>().Single().EthChannel);
+            });
+        }
+
+        [Fact]
         public void Sort_OrdersNetworksByNameBeforeDevicesByType()
         {
             var configurations = new List<ConfigurationBase>
@@ -109,6 +134,7 @@ namespace Vector.HardwareConfigurator.Model.Tests
             };
 
             Assert.True(Network("A", "B") == Network("B", "A"));
+            Assert.Equal(Network("A", "B").GetHashCode(), Network("B", "A").GetHashCode());
             Assert.False(Network("A", "B") == Network("A", "C"));
         }
     }
