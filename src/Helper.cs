@@ -36,8 +36,7 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
 
             var cmpMap = new HashSet<T>();
             x.ForEach(e => cmpMap.Add(e));
-            y.ForEach(e => cmpMap.Remove(e));
-            return cmpMap.Count == 0;
+            return cmpMap.SetEquals(y);
         }
 
         /// <summary>
