@@ -28,20 +28,18 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
             // The generated type adds no members. All behaviour, including XML handling, comes
             // from VectorInterfaceConfiguration.
             hwModel.SetParent(typeof(VectorInterfaceConfiguration));
-            ConstructorBuilder constructorBuilder = hwModel.DefineDefaultConstructor(MethodAttributes.SpecialName | MethodAttributes.RTSpecialName | MethodAttributes.Family | MethodAttributes.FamANDAssem);
-            Type resultType = hwModel.CreateType();
-            return resultType;
+            hwModel.DefineDefaultConstructor(MethodAttributes.SpecialName | MethodAttributes.RTSpecialName | MethodAttributes.Family | MethodAttributes.FamANDAssem);
+            return hwModel.CreateType();
         }
 
         private static void AddVNs()
         {
             var apiService = new PluginAPIService();
-            var elements = apiService.GetSupportedHWType();
-            foreach (var variable in elements)
+            foreach (var hwType in apiService.GetSupportedHWType())
             {
                 // A repeated name replaces the earlier entry, though a new assembly is still
                 // built.
-                Dict[variable] = CreateHWType(variable);
+                Dict[hwType] = CreateHWType(hwType);
             }
         }
 

@@ -14,11 +14,10 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
 
         public void PostLoadComplete(HardwareConfiguration root)
         {
-            var ethChannels= EthChannels;
             // The null-conditional check guards against a list set to null by the serializer or by
             // a caller. An empty list does nothing.
-            if (ethChannels?.Count > 0)
-                ethChannels.ForEach(c => c.PostLoadComplete(root));
+            if (EthChannels?.Count > 0)
+                EthChannels.ForEach(c => c.PostLoadComplete(root));
         }
 
         public override int GetHashCode() => Helper.Hash(EthChannels);
