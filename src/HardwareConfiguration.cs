@@ -57,7 +57,7 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
             // Returns the first port with a matching UniqueId, or null; a null ref matches ports
             // that have no id. Only ethernet networks are searched.
             return AbstractEthernetConfigurations.Where(c => c.Segments != null).SelectMany(c => c.Segments)
-                .Where(s => (s.Ports != null)).SelectMany(s => s.Ports).FirstOrDefault(port => port.UniqueId == portRef);
+                .Where(s => s.Ports != null).SelectMany(s => s.Ports).FirstOrDefault(port => port.UniqueId == portRef);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
         /// <returns></returns>
         public VLAN GetVLANByRef(string vlanRef)
         {
-            return AbstractEthernetConfigurations.Where((c => c.VLANs != null)).SelectMany(c => c.VLANs).FirstOrDefault(vlan => vlan.UniqueId == vlanRef);
+            return AbstractEthernetConfigurations.Where(c => c.VLANs != null).SelectMany(c => c.VLANs).FirstOrDefault(vlan => vlan.UniqueId == vlanRef);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
         {
             return VectorInterfaceConfigurations.Where(i => i.EthernetConfiguration?.EthChannels != null)
                 .SelectMany(i => i.EthernetConfiguration.EthChannels)
-                .FirstOrDefault(channel => (channel.PortRef == port.UniqueId));
+                .FirstOrDefault(channel => channel.PortRef == port.UniqueId);
         }
 
         public EthChannel GetEthChannelByRef(string ethChannelRef)
@@ -132,18 +132,18 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
         /// </summary>
         public override int GetHashCode() { return Helper.Hash(Configurations); }
 
-        public override bool Equals(object other) { return Equals(other as AbstractDataModel.HardwareConfiguration); }
+        public override bool Equals(object other) { return Equals(other as HardwareConfiguration); }
 
-        public bool Equals(AbstractDataModel.HardwareConfiguration other)
+        public bool Equals(HardwareConfiguration other)
         {
             return ReferenceEquals(this, other) || !(other is null) && GetType() == other.GetType() && Helper.Compare(Configurations, other.Configurations);
         }
 
-        public static bool operator ==(AbstractDataModel.HardwareConfiguration x, AbstractDataModel.HardwareConfiguration y)
+        public static bool operator ==(HardwareConfiguration x, HardwareConfiguration y)
         {
             return ReferenceEquals(x, y) || !(x is null) && x.Equals(y);
         }
 
-        public static bool operator !=(AbstractDataModel.HardwareConfiguration x, AbstractDataModel.HardwareConfiguration y) { return !(x == y); }
+        public static bool operator !=(HardwareConfiguration x, HardwareConfiguration y) { return !(x == y); }
     }
 }

@@ -77,7 +77,7 @@ namespace Vector.HardwareConfigurator.Model
 
             // Each entry maps an XML element name to a concrete ConfigurationBase subtype, so the
             // serializer can read and write every subtype in the Configurations list.
-            foreach (var node in AbstractDataModel.DynamicVNCreator.Dict)
+            foreach (var node in DynamicVNCreator.Dict)
             {
                 overrides.XmlElements.Add(new XmlElementAttribute() { ElementName = node.Key, Type = node.Value});
             }
@@ -87,15 +87,15 @@ namespace Vector.HardwareConfigurator.Model
             overrides.XmlElements.Add(new XmlElementAttribute()
             {
                 ElementName = "AbstractEthernetConfiguration",
-                Type = typeof(AbstractDataModel.AbstractEthernetConfiguration)
+                Type = typeof(AbstractEthernetConfiguration)
             });
 
-            XMLAttrOverrides.Add(typeof(AbstractDataModel.HardwareConfiguration), "Configurations", overrides);
+            XMLAttrOverrides.Add(typeof(HardwareConfiguration), "Configurations", overrides);
             
             // The schema is looked up next to this assembly, not in the working directory; callers
             // can set schemaPath afterwards to point elsewhere.
             schemaPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), _schemaFile);
-            Serializer = new XmlSerializer(typeof(AbstractDataModel.HardwareConfiguration), XMLAttrOverrides);
+            Serializer = new XmlSerializer(typeof(HardwareConfiguration), XMLAttrOverrides);
             
         }
 
@@ -105,7 +105,7 @@ namespace Vector.HardwareConfigurator.Model
         /// <param name="objectToSerialize">The object to serialize.</param>
         /// <param name="outputFile">The file where to store the configuration.</param>
         /// <exception cref="ArgumentNullException"></exception>
-        public static void Serialize(AbstractDataModel.HardwareConfiguration objectToSerialize, string outputFile)
+        public static void Serialize(HardwareConfiguration objectToSerialize, string outputFile)
         {
             if (objectToSerialize == null)
             {
@@ -136,7 +136,7 @@ namespace Vector.HardwareConfigurator.Model
         /// <param name="objectToSerialize">The object to serialize.</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static byte[] Serialize(AbstractDataModel.HardwareConfiguration objectToSerialize)
+        public static byte[] Serialize(HardwareConfiguration objectToSerialize)
         {
             if (objectToSerialize == null)
             {
@@ -162,12 +162,12 @@ namespace Vector.HardwareConfigurator.Model
         /// </summary>
         /// <param name="stream">The stream to the XML serialized configuration.</param>
         /// <returns></returns>
-        public static AbstractDataModel.HardwareConfiguration Deserialize(Stream stream, bool validate = true)
+        public static HardwareConfiguration Deserialize(Stream stream, bool validate = true)
         {
             // A null stream, or XML that cannot be mapped to HardwareConfiguration, makes the
             // serializer throw InvalidOperationException or fail earlier.
-            AbstractDataModel.HardwareConfiguration loadedConfiguration =
-                (AbstractDataModel.HardwareConfiguration)Serializer.Deserialize(stream);
+            HardwareConfiguration loadedConfiguration =
+                (HardwareConfiguration)Serializer.Deserialize(stream);
 
             // A configuration written by a newer version is refused, whether or not it is validated.
             if (Version.TryParse(loadedConfiguration.Version, out var configVersion) && configVersion > AppVersion)
@@ -198,7 +198,7 @@ namespace Vector.HardwareConfigurator.Model
         /// <exception cref="FileNotFoundException">File does not exist.</exception>
         /// <exception cref="InvalidOperationException">File could not be deserialized.</exception>
         /// <exception cref="XmlSchemaValidationException">File does not confirm with schema.</exception>
-        public static AbstractDataModel.HardwareConfiguration Deserialize(string inputFile, bool validate = true)
+        public static HardwareConfiguration Deserialize(string inputFile, bool validate = true)
         {
             using (var stream = File.OpenRead(inputFile))
             {
@@ -211,13 +211,13 @@ namespace Vector.HardwareConfigurator.Model
         /// </summary>
         /// <param name="byteBuffer">The buffer holding the XML serialized configuration.</param>
         /// <returns></returns>
-        public static AbstractDataModel.HardwareConfiguration Deserialize(byte[] byteBuffer, bool validate = true)
+        public static HardwareConfiguration Deserialize(byte[] byteBuffer, bool validate = true)
         {
             // The buffer is wrapped without copying, so the caller must not change it while this
             // call runs.
             using (var stream = new MemoryStream(byteBuffer))
             {
-                return Serialization.Deserialize(stream, validate);
+                return Deserialize(stream, validate);
             }
         }
         
