@@ -34,9 +34,9 @@ namespace Vector.HardwareConfigurator.Model.AbstractDataModel
                 return false;
             }
 
-            var cmpMap = new HashSet<T>();
-            x.ForEach(e => cmpMap.Add(e));
-            return cmpMap.SetEquals(y);
+            var cmpSet = new HashSet<T>();
+            x.ForEach(e => cmpSet.Add(e));
+            return cmpSet.SetEquals(y);
         }
 
         /// <summary>
